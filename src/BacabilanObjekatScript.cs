@@ -1,0 +1,22 @@
+/*
+ * Forwards any collision from a layer-12 object to every ChildBreakScript under the first child,
+ * so each piece runs its own break logic.
+ */
+using UnityEngine;
+
+public class BacabilanObjekatScript : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+	void OnCollisionEnter(Collision collision) {
+		if(collision.gameObject.layer==12){
+			ChildBreakScript[] neighbourss = transform.GetChild(0).GetComponentsInChildren<ChildBreakScript>();
+			foreach(ChildBreakScript stuff in neighbourss){
+				stuff.OnCollisionEnter(collision);
+			}
+		}
+	}	
+}

@@ -1,0 +1,20 @@
+/*
+ * Declares a behaviour whose Start and Update do nothing.
+ */
+using UnityEngine;
+
+public class CollisionToParentScript : MonoBehaviour 
+{
+
+	// Use this for initialization
+	void Start ()
+    {
+	
+	}
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	
+	}
+}

@@ -1,0 +1,71 @@
+/*
+ * Provides shorthand extension methods that fetch common components from a GameObject or
+ * Transform, a serializable record of obstacle spawn weights per difficulty, and an empty
+ * behaviour.
+ */
+using UnityEngine;
+static class Extensions
+{
+	/// <summary>
+	/// Each helper is a plain GetComponent call, so it returns null when the component is absent;
+	/// the as cast adds nothing.
+	/// </summary>
+	public static Animator Animator(this GameObject getAnimaatora)
+	{
+		return getAnimaatora.GetComponent<Animator>() as Animator;
+	}
+	public static TextMesh TextMesh(this GameObject getAnimaatora)
+	{
+		return getAnimaatora.GetComponent<TextMesh>() as TextMesh;
+	}
+	public static SpriteRenderer SpriteRenderer(this GameObject getAnimaatora)
+	{
+		return getAnimaatora.GetComponent<SpriteRenderer>() as SpriteRenderer;
+	}
+	public static MeshFilter MeshFilter(this GameObject getAnimaatora)
+	{
+		return getAnimaatora.GetComponent<MeshFilter>() as MeshFilter;
+	}
+	/////////////////Transform
+	public static MeshFilter MeshFilter(this Transform getAnimaatora)
+	{
+		return getAnimaatora.GetComponent<MeshFilter>() as MeshFilter;
+	}
+	public static Animator Animator(this Transform getAnimaatora)
+	{
+		return getAnimaatora.GetComponent<Animator>() as Animator;
+	}
+	public static TextMesh TextMesh(this Transform getAnimaatora)
+	{
+		return getAnimaatora.GetComponent<TextMesh>() as TextMesh;
+	}
+	public static SpriteRenderer SpriteRenderer(this Transform getAnimaatora)
+	{
+		return getAnimaatora.GetComponent<SpriteRenderer>() as SpriteRenderer;
+	}
+}
+/// <summary>
+/// Holds relative spawn weights for one obstacle at each difficulty, and each weight defaults to 1.
+/// </summary>
+[System.Serializable]
+public class ObsticleToSpawn
+{
+	public GameObject obsticle;
+	public float probabilityEasy = 1;
+	public float probabilityMedium = 1;
+	public float probabilityHard = 1;
+}
+public class DefinitionsScript:MonoBehaviour
+{
+	// Use this for initialization
+	void Start ()
+	{
+
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+	
+	}
+}

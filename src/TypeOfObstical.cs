@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public enum TypeOfObstical
+{
+	Regular,
+	Add3,
+	Add5,
+	OpenDoor,
+	Debrief
+}
