@@ -178,11 +178,11 @@ using System.Collections.Generic;
 			if(svet.tipSveta != TypeOfWorld.DoorWorld){
 				List<int> ostali = new List<int>();
 				List<int> choosed = new List<int>();
-				for(int i=0;i<LastWorld.bonusPositions.Length;i++){
+				for(int i=0;i<svet.bonusPositions.Length;i++){
 					ostali.Add(i);
 				}
 				int roll =0;
-				for(int i=0;i<LastWorld.bonusNumber;i++){
+				for(int i=0;i<svet.bonusNumber;i++){
 					roll = Random.Range(0,ostali.Count);
 					choosed.Add(ostali[roll]);
 					ostali.Remove(ostali[roll]);
@@ -190,13 +190,13 @@ using System.Collections.Generic;
 			
 				foreach(int c in choosed){
 					if(bonusStuff.Count>0){
-						bonusStuff[bonusStuff.Count-1].transform.position = LastWorld.bonusPositions[c].position;
-						bonusStuff[bonusStuff.Count-1].transform.rotation = LastWorld.bonusPositions[c].rotation;
-						bonusStuff[bonusStuff.Count-1].transform.parent = LastWorld.bonusPositions[c];
+						bonusStuff[bonusStuff.Count-1].transform.position = svet.bonusPositions[c].position;
+						bonusStuff[bonusStuff.Count-1].transform.rotation = svet.bonusPositions[c].rotation;
+						bonusStuff[bonusStuff.Count-1].transform.parent = svet.bonusPositions[c];
 						bonusStuff[bonusStuff.Count-1].transform.GetChild(2).SendMessage("UnPasive");
 						bonusStuff.RemoveAt(bonusStuff.Count-1);  
 					}else{
-						(Instantiate(bonus[0],LastWorld.bonusPositions[c].position,LastWorld.bonusPositions[c].rotation) as GameObject).transform.parent = LastWorld.bonusPositions[c];
+						(Instantiate(bonus[0],svet.bonusPositions[c].position,svet.bonusPositions[c].rotation) as GameObject).transform.parent = svet.bonusPositions[c];
 					}
 			}
 			GameObject obj;

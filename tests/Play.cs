@@ -40,6 +40,9 @@ static class Play {
 	public static T Field<T>(object script, string name) {
 		return (T)script.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).GetValue(script);
 	}
+	public static object Call(object script, string name, params object[] args) {
+		return script.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(script, args);
+	}
 	public static void SetField(object script, string name, object value) {
 		script.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).SetValue(script, value);
 	}
