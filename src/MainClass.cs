@@ -930,7 +930,7 @@ using System.Collections.Generic;
 		w2.free = false;
 		w3.transform.position = 
 			w2.nextPosition.position;
-		(currentWorld.nextWorld).nextWorld = w3;
+		w2.nextWorld = w3;
 		w3.free = false;
 		LastWorld = w3;
 		
