@@ -56,7 +56,7 @@ namespace UnityEngine
 		public Vector3 eulerAngles {
 			get {
 				Vector3 f = this * Vector3.forward, up = this * new Vector3(0, 1, 0), right = this * new Vector3(1, 0, 0);
-				return new Vector3(Degrees(Mathf.Asin(Mathf.Clamp(-f.y, -1f, 1f))), Degrees(Mathf.Atan2(f.x, f.z)), Degrees(Mathf.Atan2(right.y, up.y)));
+				return new Vector3(Degrees(Mathf.Atan2(-f.y, Mathf.Sqrt(f.x * f.x + f.z * f.z))), Degrees(Mathf.Atan2(f.x, f.z)), Degrees(Mathf.Atan2(right.y, up.y)));
 			}
 		}
 		static float Degrees(float radians) { return (radians * Mathf.Rad2Deg + 360f) % 360f; }
