@@ -41,7 +41,6 @@ public static class Host {
 				Input.mousePosition = new Vector3(n[0], n[1], 0);
 				Input.mouseDown = true;
 				Engine.Frame(frameTime);
-				Input.mousePosition = new Vector3(n[0], n[1], 0);
 				Input.mouseUp = true;
 				Engine.Frame(frameTime);
 				break;

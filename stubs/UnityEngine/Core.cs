@@ -107,7 +107,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) {
 			string[] path = name.Split('/');
-			GameObject found = Engine.world.FirstOrDefault(g => !g.destroyed && !g.prefab && g.name == path[0]);
+			GameObject found = Engine.world.FirstOrDefault(g => !g.prefab && g.name == path[0]);
 			for (int i = 1; i < path.Length && found != null; i++) {
 				Transform child = found.transform.FindChild(path[i]);
 				found = child == null ? null : child.gameObject;
@@ -115,7 +115,7 @@ namespace UnityEngine
 			return found;
 		}
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
-			return Engine.world.Where(g => !g.destroyed && !g.prefab && g.tag == tag).ToArray();
+			return Engine.world.Where(g => !g.prefab && g.tag == tag).ToArray();
 		}
 
 		public T GetComponent<T>() where T : class {
@@ -323,7 +323,7 @@ namespace UnityEngine
 		}
 
 		internal static IEnumerable<Component> LiveComponents() {
-			return world.Where(g => !g.destroyed && !g.prefab).SelectMany(g => g.components).Where(c => !c.destroyed);
+			return world.Where(g => !g.prefab).SelectMany(g => g.components);
 		}
 		static IEnumerable<MonoBehaviour> Behaviours() { return LiveComponents().OfType<MonoBehaviour>(); }
 
@@ -371,6 +371,7 @@ namespace UnityEngine
 				c.gameObject.components.Remove(c);
 				c.destroyed = true;
 			}
+			world.RemoveAll(o => o.destroyed);
 			coroutines.RemoveAll(r => r.owner.destroyed);
 		}
 
