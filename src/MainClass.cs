@@ -400,7 +400,7 @@ using System.Collections.Generic;
 	int frames = 0; //Frames drawn over the interval
 	int countFps = 0;
 	
-	bool disable = true; //PRAVI PROBLEM BI TREBALO SA TIME.TIMESCALE = 0
+	bool disable = true;
 	
 	private int difInLevel = 3;
 	
@@ -417,7 +417,7 @@ using System.Collections.Generic;
 	
 	
 	private void Update() {
-		if(disable){
+		if(disable && Time.deltaTime>0f){
 			//FPS COUNTER
 			timeleft -= Time.deltaTime;
 	        accum += Time.timeScale/Time.deltaTime;
@@ -561,7 +561,7 @@ using System.Collections.Generic;
 							if(ballPool.Count>0){
 								ballCount--;
 								numberOfBallsText.text = ballCount.ToString();
-								fireSound.Play();
+								if(SoundManager.soundOn == true) fireSound.Play();
 								
 						
 								Vector3 sss = Camera.main.ScreenToWorldPoint(new Vector3(touchs.position.x,touchs.position.y,-10f));
@@ -589,7 +589,7 @@ using System.Collections.Generic;
 							}else{
 								ballCount--;
 								numberOfBallsText.text = ballCount.ToString();
-								fireSound.Play();
+								if(SoundManager.soundOn == true) fireSound.Play();
 								Vector3 sss = Camera.main.ScreenToWorldPoint(new Vector3(touchs.position.x,touchs.position.y,-10f));
 								
 								GameObject adam = Instantiate(Metak) as GameObject;
@@ -614,7 +614,7 @@ using System.Collections.Generic;
 					if(ballPool.Count>0){
 						ballCount--;
 						numberOfBallsText.text = ballCount.ToString();
-						fireSound.Play();
+						if(SoundManager.soundOn == true) fireSound.Play();
 					
 						Vector3 sss = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,-10f));
 						
@@ -641,7 +641,7 @@ using System.Collections.Generic;
 					}else{
 						ballCount--;
 						numberOfBallsText.text = ballCount.ToString();
-						fireSound.Play();
+						if(SoundManager.soundOn == true) fireSound.Play();
 						Vector3 sss = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,-10f));
 						
 						GameObject adam = Instantiate(Metak) as GameObject;
@@ -800,7 +800,7 @@ using System.Collections.Generic;
 	private IEnumerator UnPause(){
 		yield return null;
 		while(Time.timeScale<1){           
-			Time.timeScale += 0.1f;
+			Time.timeScale = Mathf.Clamp01(Time.timeScale+0.1f);
 			yield return null;
 		}
 	}
@@ -1014,6 +1014,7 @@ using System.Collections.Generic;
 				gameOver=false;
 			}
 			
+			if(gameOver)
 			using (AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 			{
 				using (AndroidJavaObject obj_Activity = cls_UnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
