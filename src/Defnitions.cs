@@ -7,41 +7,40 @@ using UnityEngine;
 static class Extensions
 {
 	/// <summary>
-	/// Each helper is a plain GetComponent call, so it returns null when the component is absent;
-	/// the as cast adds nothing.
+	/// Each helper is a plain GetComponent call, so it returns null when the component is absent.
 	/// </summary>
 	public static Animator Animator(this GameObject getAnimaatora)
 	{
-		return getAnimaatora.GetComponent<Animator>() as Animator;
+		return getAnimaatora.GetComponent<Animator>();
 	}
 	public static TextMesh TextMesh(this GameObject getAnimaatora)
 	{
-		return getAnimaatora.GetComponent<TextMesh>() as TextMesh;
+		return getAnimaatora.GetComponent<TextMesh>();
 	}
 	public static SpriteRenderer SpriteRenderer(this GameObject getAnimaatora)
 	{
-		return getAnimaatora.GetComponent<SpriteRenderer>() as SpriteRenderer;
+		return getAnimaatora.GetComponent<SpriteRenderer>();
 	}
 	public static MeshFilter MeshFilter(this GameObject getAnimaatora)
 	{
-		return getAnimaatora.GetComponent<MeshFilter>() as MeshFilter;
+		return getAnimaatora.GetComponent<MeshFilter>();
 	}
 	/////////////////Transform
 	public static MeshFilter MeshFilter(this Transform getAnimaatora)
 	{
-		return getAnimaatora.GetComponent<MeshFilter>() as MeshFilter;
+		return getAnimaatora.GetComponent<MeshFilter>();
 	}
 	public static Animator Animator(this Transform getAnimaatora)
 	{
-		return getAnimaatora.GetComponent<Animator>() as Animator;
+		return getAnimaatora.GetComponent<Animator>();
 	}
 	public static TextMesh TextMesh(this Transform getAnimaatora)
 	{
-		return getAnimaatora.GetComponent<TextMesh>() as TextMesh;
+		return getAnimaatora.GetComponent<TextMesh>();
 	}
 	public static SpriteRenderer SpriteRenderer(this Transform getAnimaatora)
 	{
-		return getAnimaatora.GetComponent<SpriteRenderer>() as SpriteRenderer;
+		return getAnimaatora.GetComponent<SpriteRenderer>();
 	}
 }
 /// <summary>

@@ -825,7 +825,7 @@ using System.Collections.Generic;
 		}
 		playerSpeed = startPlayerSpeed-0.2f;
 		
-		((SpriteRenderer)buttonPause.SpriteRenderer()).enabled = true;
+		buttonPause.SpriteRenderer().enabled = true;
 		buttonPause.collider.enabled = true;
 	}
 	
@@ -965,7 +965,7 @@ using System.Collections.Generic;
 		movePlayer = true;
 		currentProgres = 0f;
 		gameStarted = true;
-		((SpriteRenderer)buttonPause.SpriteRenderer()).enabled = true;
+		buttonPause.SpriteRenderer().enabled = true;
 		buttonPause.collider.enabled = true;
 	}
 	
@@ -980,7 +980,7 @@ using System.Collections.Generic;
 				
 				transform.GetChild(0).collider.enabled = false;
 				
-				((SpriteRenderer)buttonPause.SpriteRenderer()).enabled = false;
+				buttonPause.SpriteRenderer().enabled = false;
 				buttonPause.collider.enabled = false;
 				gameOver = true;
 				float smCount = playerSpeed/2f;
@@ -1036,10 +1036,9 @@ using System.Collections.Generic;
 					svet.transform.position = new Vector3(0,-4.155046f,LastWorld.nextPosition.position.z);
 					LastWorld.nextWorld = svet;
 					LastWorld = LastWorld.nextWorld;
-					Transform[] bonuses = LastWorld.obsticlePositions;
 					
 					
-					foreach(Transform trans in bonuses){
+					foreach(Transform trans in LastWorld.obsticlePositions){
 						if(doors.Length <= doorBrojac){
 							(Instantiate(doors[doors.Length-1],trans.position,Quaternion.identity) as GameObject).transform.parent = helpHolder;	
 						}else{
@@ -1107,10 +1106,9 @@ using System.Collections.Generic;
 						(Instantiate(bonus[0],LastWorld.bonusPositions[c].position,LastWorld.bonusPositions[c].rotation) as GameObject).transform.parent = LastWorld.bonusPositions[c];
 					}
 				}
-				Transform[] bonusPositions = LastWorld.obsticlePositions;
 				GameObject obj;
 				Transform child;
-				foreach(Transform trans in bonusPositions){
+				foreach(Transform trans in LastWorld.obsticlePositions){
 					int probability = RandomObsticle(LastWorld);
 					obj = (Instantiate(obsticles[probability].obsticle,trans.position,trans.rotation) as GameObject);
 					obj.transform.parent = trans;

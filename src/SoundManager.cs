@@ -7,7 +7,7 @@ public class SoundManager : MonoBehaviour {
 
 	void Awake () {
 		if(PlayerPrefs.HasKey("soundOn"))
-		soundOn=PlayerPrefs.GetInt("soundOn")==1?true:false;
+		soundOn=PlayerPrefs.GetInt("soundOn")==1;
 		else
 		{
 			soundOn=true;
@@ -16,7 +16,7 @@ public class SoundManager : MonoBehaviour {
 		}
 		
 		if(PlayerPrefs.HasKey("musicOn"))
-			musicOn=PlayerPrefs.GetInt("musicOn")==1?true:false;
+			musicOn=PlayerPrefs.GetInt("musicOn")==1;
 		else
 		{
 			musicOn=true;
