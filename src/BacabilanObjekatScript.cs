@@ -13,9 +13,9 @@ public class BacabilanObjekatScript : MonoBehaviour {
 
 	void OnCollisionEnter(Collision collision) {
 		if(collision.gameObject.layer==12){
-			ChildBreakScript[] neighbourss = transform.GetChild(0).GetComponentsInChildren<ChildBreakScript>();
-			foreach(ChildBreakScript stuff in neighbourss){
-				stuff.OnCollisionEnter(collision);
+			ChildBreakScript[] pieces = transform.GetChild(0).GetComponentsInChildren<ChildBreakScript>();
+			foreach(ChildBreakScript piece in pieces){
+				piece.OnCollisionEnter(collision);
 			}
 		}
 	}	

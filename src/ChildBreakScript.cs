@@ -82,16 +82,16 @@ public class ChildBreakScript : MonoBehaviour {
    private void Refresh()
    {
         check = false;
-        List<ChildBreakScript> prvez = new List<ChildBreakScript>();
-        if( ShouldIFall(prvez))
+        List<ChildBreakScript> visited = new List<ChildBreakScript>();
+        if( ShouldIFall(visited))
 		{
-			Vector3 randomTorque = Vector3.zero;
-			bool zeraj = false;
+			Vector3 flyAwayForce = Vector3.zero;
+			bool flyAway = false;
 			// For Add3 obstacles a falling piece is thrown along the stored childKillForce plus a
 			// random offset of up to 1.3 per axis.
 			if(myTransform.parent.GetComponent<ParentBreakScript>().tipPrepreke == TypeOfObstical.Add3) { //fly away
-				zeraj = true;
-				randomTorque = myTransform.parent.GetComponent<ParentBreakScript>().childKillForce 
+				flyAway = true;
+				flyAwayForce = myTransform.parent.GetComponent<ParentBreakScript>().childKillForce 
 									+ new Vector3(Random.Range(-1.3f,1.3f),
 										Random.Range(-1.3f,1.3f),
 										Random.Range(-1.3f,1.3f));
@@ -103,13 +103,13 @@ public class ChildBreakScript : MonoBehaviour {
             myTransform.parent = null;
             rigidbody.isKinematic = false;
             Destroy(this.gameObject, 10f);
-			if(zeraj){
-				rigidbody.AddForce(randomTorque,ForceMode.Impulse);//prepreka cestica leti
+			if(flyAway){
+				rigidbody.AddForce(flyAwayForce,ForceMode.Impulse);//prepreka cestica leti
 			}
-			foreach(ChildBreakScript stuff in neighbourList)
+			foreach(ChildBreakScript neighbour in neighbourList)
             {
-				if(stuff!=null && stuff.transform.parent!=null){
-                	stuff.SendMessage("Refresh");
+				if(neighbour!=null && neighbour.transform.parent!=null){
+                	neighbour.SendMessage("Refresh");
 				}
             }
         }else{
@@ -118,15 +118,15 @@ public class ChildBreakScript : MonoBehaviour {
    }
 
     /// <summary>
-    /// Depth-first search over neighbourList with stuf as the visited list; true means no attached
-    /// path leads to a root piece.
+    /// Depth-first search over neighbourList, with visited holding the pieces already searched; true
+    /// means no attached path leads to a root piece.
     /// </summary>
-    private bool ShouldIFall(List<ChildBreakScript> stuf)
+    private bool ShouldIFall(List<ChildBreakScript> visited)
     {
 		// Meeting an already visited piece counts as falling, so a ring of pieces cannot hold
 		// itself up.
-		foreach(ChildBreakScript stuff in stuf) {
-			if(stuff == this)
+		foreach(ChildBreakScript piece in visited) {
+			if(piece == this)
 				return true;
 		}
         if (isKicked || transform.parent==null)
@@ -138,12 +138,12 @@ public class ChildBreakScript : MonoBehaviour {
         }
         else {
             bool momCondition = true;
-			stuf.Add(this);
-            foreach (ChildBreakScript stuff in neighbourList)
+			visited.Add(this);
+            foreach (ChildBreakScript neighbour in neighbourList)
             {
                 // Once one neighbour reports support, && short-circuits and the remaining
                 // neighbours are not searched.
-                momCondition = momCondition && stuff.ShouldIFall(stuf);
+                momCondition = momCondition && neighbour.ShouldIFall(visited);
             }
             
             return momCondition;
@@ -153,10 +153,10 @@ public class ChildBreakScript : MonoBehaviour {
     {
         isKicked = true;
         myTransform.parent = null;
-        foreach (ChildBreakScript stuff in neighbourList)
+        foreach (ChildBreakScript neighbour in neighbourList)
         {
-			if(stuff!=null && stuff.transform.parent!=null){
-				stuff.SendMessage("Refresh");
+			if(neighbour!=null && neighbour.transform.parent!=null){
+				neighbour.SendMessage("Refresh");
 			}
         }
     }

@@ -26,8 +26,8 @@ public class DoorScript : MonoBehaviour {
 		}
 	}
 	void OpenDoors(){
-		foreach(GameObject gamo in doors){
-			gamo.transform.animation.Play();
+		foreach(GameObject door in doors){
+			door.transform.animation.Play();
 		}
 	}
 }

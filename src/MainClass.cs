@@ -14,8 +14,8 @@ using System.Collections.Generic;
 	public GameObject Metak;
 	public Transform nextTarget;
 	public bool rotateCamera;
-	public static int startBoolCount = 60;
-	public static int ballCount = startBoolCount;
+	public static int startBallCount = 60;
+	public static int ballCount = startBallCount;
 	private Vector3 ballSize = new Vector3(0.556f,0.556f,0.556f);
 	private TextMesh numberOfBallsText;
 	private AudioSource fireSound;
@@ -203,8 +203,8 @@ using System.Collections.Generic;
 			Transform child;
 			foreach(Transform trans in svet.obsticlePositions){
 				brojac++;
-				int probability = RandomObsticle(svet);
-				obj = (Instantiate(obsticles[probability].obsticle,trans.position,trans.rotation) as GameObject);
+				int obsticleIndex = RandomObsticle(svet);
+				obj = (Instantiate(obsticles[obsticleIndex].obsticle,trans.position,trans.rotation) as GameObject);
 				obj.transform.parent = trans;
 				child = obj.transform.GetChild(0).FindChild("drzaci");
 				if(child!=null){
@@ -237,7 +237,7 @@ using System.Collections.Generic;
 	
 	//U startu se setuju svi potrebni data
 	private void Start() {
-		ballCount = startBoolCount;
+		ballCount = startBallCount;
 		fireSound = GameObject.Find("soundFire").audio;
 		numberOfBallsText = GameObject.Find("numberOfBallsText").TextMesh();
 		numberOfBallsText.text = ballCount.ToString();
@@ -517,8 +517,8 @@ using System.Collections.Generic;
 				forwardRotation-=360;
 			}
 			
-			Vector3 rightt = nextTarget.position - transform.position;
-			float rightRotation = Quaternion.LookRotation(rightt).eulerAngles.y;
+			Vector3 toNextTarget = nextTarget.position - transform.position;
+			float rightRotation = Quaternion.LookRotation(toNextTarget).eulerAngles.y;
 			
 			if(rightRotation > 180){
 				rightRotation-=360;
@@ -535,13 +535,13 @@ using System.Collections.Generic;
 			
 			//Menja se i svet ako je stigao neki target..
 			if(Mathf.Abs(Vector3.Distance(transform.position,nextTarget.position))<0.1f){
-				TargetScript targeto = nextTarget.GetComponent<TargetScript>();
-				nextTarget = targeto.nextTarget;
+				TargetScript reachedTarget = nextTarget.GetComponent<TargetScript>();
+				nextTarget = reachedTarget.nextTarget;
 				spawnNewObsticleSet = true;
 				Debug.Log(3333);
-				if(targeto.rotateCamera){
+				if(reachedTarget.rotateCamera){
 					rotateCamera = true;
-					rotationSpeed = targeto.rotationSpeed;
+					rotationSpeed = reachedTarget.rotationSpeed;
 				}else{
 					rotateCamera = false;
 				}
@@ -564,7 +564,7 @@ using System.Collections.Generic;
 								if(SoundManager.soundOn == true) fireSound.Play();
 								
 						
-								Vector3 sss = Camera.main.ScreenToWorldPoint(new Vector3(touchs.position.x,touchs.position.y,-10f));
+								Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(touchs.position.x,touchs.position.y,-10f));
 						
 								GameObject newBall = ballPool[ballPool.Count-1];
 								ballPool.RemoveAt(ballPool.Count-1);
@@ -578,11 +578,11 @@ using System.Collections.Generic;
 								
 								newBall.transform.parent = transform;
 								newBall.rigidbody.velocity = Vector3.zero;
-								newBall.transform.localPosition = new Vector3(-sss.x/(32), -sss.y/(32)-0.3f,1.4f);
+								newBall.transform.localPosition = new Vector3(-worldPoint.x/(32), -worldPoint.y/(32)-0.3f,1.4f);
 								newBall.transform.parent = null;
 								
-								Vector3 roomb = new Vector3(sss.x,sss.y-1.6f,sss.z+1.4f);
-								newBall.rigidbody.velocity = (newBall.transform.position-roomb).normalized *20*((playerSpeed)/8+1.2f-(playerSpeed)/8* 0.87f);
+								Vector3 aimOrigin = new Vector3(worldPoint.x,worldPoint.y-1.6f,worldPoint.z+1.4f);
+								newBall.rigidbody.velocity = (newBall.transform.position-aimOrigin).normalized *20*((playerSpeed)/8+1.2f-(playerSpeed)/8* 0.87f);
 								newBall.rigidbody.AddTorque(new Vector3(Random.Range(-1.5f,1.5f),Random.Range(-1.5f,1.5f),Random.Range(-1.5f,1.5f))*100); 
 								newBall.SendMessage("Activated");
 								
@@ -590,15 +590,15 @@ using System.Collections.Generic;
 								ballCount--;
 								numberOfBallsText.text = ballCount.ToString();
 								if(SoundManager.soundOn == true) fireSound.Play();
-								Vector3 sss = Camera.main.ScreenToWorldPoint(new Vector3(touchs.position.x,touchs.position.y,-10f));
+								Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(touchs.position.x,touchs.position.y,-10f));
 								
-								GameObject adam = Instantiate(Metak) as GameObject;
-								adam.transform.parent = transform;
-								adam.transform.localPosition = new Vector3(-sss.x/(32), -sss.y/(32)-0.3f,1.4f);
-								adam.transform.parent = null;
+								GameObject newBall = Instantiate(Metak) as GameObject;
+								newBall.transform.parent = transform;
+								newBall.transform.localPosition = new Vector3(-worldPoint.x/(32), -worldPoint.y/(32)-0.3f,1.4f);
+								newBall.transform.parent = null;
 								
-								Vector3 roomb = new Vector3(sss.x,sss.y-1.6f,sss.z+1.4f);
-								adam.rigidbody.velocity = (adam.transform.position-roomb).normalized *20*((playerSpeed)/8+1.2f-(playerSpeed)/8* 0.87f);
+								Vector3 aimOrigin = new Vector3(worldPoint.x,worldPoint.y-1.6f,worldPoint.z+1.4f);
+								newBall.rigidbody.velocity = (newBall.transform.position-aimOrigin).normalized *20*((playerSpeed)/8+1.2f-(playerSpeed)/8* 0.87f);
 							}
 							
 						}
@@ -616,7 +616,7 @@ using System.Collections.Generic;
 						numberOfBallsText.text = ballCount.ToString();
 						if(SoundManager.soundOn == true) fireSound.Play();
 					
-						Vector3 sss = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,-10f));
+						Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,-10f));
 						
 						GameObject newBall = ballPool[ballPool.Count-1];
 						ballPool.RemoveAt(ballPool.Count-1);
@@ -630,11 +630,11 @@ using System.Collections.Generic;
 						
 						newBall.transform.parent = transform;
 						newBall.rigidbody.velocity = Vector3.zero;
-						newBall.transform.localPosition = new Vector3(-sss.x/(32), -sss.y/(32)-0.3f,1.4f);
+						newBall.transform.localPosition = new Vector3(-worldPoint.x/(32), -worldPoint.y/(32)-0.3f,1.4f);
 						newBall.transform.parent = null;
 						
-						Vector3 roomb = new Vector3(sss.x,sss.y-1.6f,sss.z+1.4f);
-						newBall.rigidbody.velocity = (newBall.transform.position-roomb).normalized *20*((playerSpeed)/8+1.2f-(playerSpeed)/8* 0.87f);
+						Vector3 aimOrigin = new Vector3(worldPoint.x,worldPoint.y-1.6f,worldPoint.z+1.4f);
+						newBall.rigidbody.velocity = (newBall.transform.position-aimOrigin).normalized *20*((playerSpeed)/8+1.2f-(playerSpeed)/8* 0.87f);
 						newBall.rigidbody.AddTorque(new Vector3(Random.Range(-1.5f,1.5f),Random.Range(-1.5f,1.5f),Random.Range(-1.5f,1.5f))*100); 
 						newBall.SendMessage("Activated");
 						
@@ -642,15 +642,15 @@ using System.Collections.Generic;
 						ballCount--;
 						numberOfBallsText.text = ballCount.ToString();
 						if(SoundManager.soundOn == true) fireSound.Play();
-						Vector3 sss = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,-10f));
+						Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x,Input.mousePosition.y,-10f));
 						
-						GameObject adam = Instantiate(Metak) as GameObject;
-						adam.transform.parent = transform;
-						adam.transform.localPosition = new Vector3(-sss.x/(32), -sss.y/(32)-0.3f,1.4f);
-						adam.transform.parent = null;
+						GameObject newBall = Instantiate(Metak) as GameObject;
+						newBall.transform.parent = transform;
+						newBall.transform.localPosition = new Vector3(-worldPoint.x/(32), -worldPoint.y/(32)-0.3f,1.4f);
+						newBall.transform.parent = null;
 						
-						Vector3 roomb = new Vector3(sss.x,sss.y-1.6f,sss.z+1.4f);
-						adam.rigidbody.velocity = (adam.transform.position-roomb).normalized *20*((playerSpeed)/8+1.2f-(playerSpeed)/8* 0.87f);
+						Vector3 aimOrigin = new Vector3(worldPoint.x,worldPoint.y-1.6f,worldPoint.z+1.4f);
+						newBall.rigidbody.velocity = (newBall.transform.position-aimOrigin).normalized *20*((playerSpeed)/8+1.2f-(playerSpeed)/8* 0.87f);
 					}
 					
 				}
@@ -893,19 +893,19 @@ using System.Collections.Generic;
 			Destroy(helpHolder.GetChild(i).gameObject);
 		}
 
-		ParentBreakScript[] allD = FindObjectsOfType<ParentBreakScript>();
-		foreach(ParentBreakScript svet in allD){
-			if(svet!= null){
-				if(svet.realParent != null) {
-					Destroy(svet.realParent);
+		ParentBreakScript[] allObsticles = FindObjectsOfType<ParentBreakScript>();
+		foreach(ParentBreakScript obsticle in allObsticles){
+			if(obsticle!= null){
+				if(obsticle.realParent != null) {
+					Destroy(obsticle.realParent);
 				}
 			}
 		}
 
-		ThrowerScript[] allDs = FindObjectsOfType<ThrowerScript>();
-		foreach(ThrowerScript svet in allDs){
-			if(svet!=null){
-				Destroy(svet);
+		ThrowerScript[] allThrowers = FindObjectsOfType<ThrowerScript>();
+		foreach(ThrowerScript thrower in allThrowers){
+			if(thrower!=null){
+				Destroy(thrower);
 			}
 		}
 		
@@ -960,7 +960,7 @@ using System.Collections.Generic;
 		transform.GetChild(0).collider.enabled = true;
 		playerSpeed = startPlayerSpeed-0.2f;
 		gameOver=false;
-		ballCount = startBoolCount;
+		ballCount = startBallCount;
 		numberOfBallsText.text = ballCount.ToString();
 		movePlayer = true;
 		currentProgres = 0f;
@@ -1028,9 +1028,9 @@ using System.Collections.Generic;
 	private IEnumerator UbacivanjeDelaSveta(){
 			yield return null;
 			if(numberOfWorldsPassed>9 && numberOfWorldsPassed%10==0){
-					int brutch=UnityEngine.Random.Range(0,doorWorld.Count);
-					WorldSetScript svet = doorWorld[brutch];
-					doorWorld.RemoveAt(brutch);
+					int randomIndex=UnityEngine.Random.Range(0,doorWorld.Count);
+					WorldSetScript svet = doorWorld[randomIndex];
+					doorWorld.RemoveAt(randomIndex);
 					difInLevel = 0;
 					svet.free = false;
 					svet.transform.position = new Vector3(0,-4.155046f,LastWorld.nextPosition.position.z);
@@ -1063,17 +1063,17 @@ using System.Collections.Generic;
 				//les:0; medium:1; hard:2;
 				WorldSetScript svet;
 				if(indexZaSvet==0){
-					int brutch = UnityEngine.Random.Range(0,freeWorldsEasy.Count);
-					svet = freeWorldsEasy[brutch];
-					freeWorldsEasy.RemoveAt(brutch);
+					int randomIndex = UnityEngine.Random.Range(0,freeWorldsEasy.Count);
+					svet = freeWorldsEasy[randomIndex];
+					freeWorldsEasy.RemoveAt(randomIndex);
 				}else if(indexZaSvet==1){
-					int brutch = UnityEngine.Random.Range(0,freeWorldsMedium.Count);
-					svet = freeWorldsMedium[brutch];
-					freeWorldsMedium.RemoveAt(brutch);
+					int randomIndex = UnityEngine.Random.Range(0,freeWorldsMedium.Count);
+					svet = freeWorldsMedium[randomIndex];
+					freeWorldsMedium.RemoveAt(randomIndex);
 				}else{
-					int brutch = UnityEngine.Random.Range(0,freeWorldsHard.Count);
-					svet = freeWorldsHard[brutch];
-					freeWorldsHard.RemoveAt(brutch);
+					int randomIndex = UnityEngine.Random.Range(0,freeWorldsHard.Count);
+					svet = freeWorldsHard[randomIndex];
+					freeWorldsHard.RemoveAt(randomIndex);
 				}
 				difInLevel++;
 				svet.free = false;
@@ -1109,8 +1109,8 @@ using System.Collections.Generic;
 				GameObject obj;
 				Transform child;
 				foreach(Transform trans in LastWorld.obsticlePositions){
-					int probability = RandomObsticle(LastWorld);
-					obj = (Instantiate(obsticles[probability].obsticle,trans.position,trans.rotation) as GameObject);
+					int obsticleIndex = RandomObsticle(LastWorld);
+					obj = (Instantiate(obsticles[obsticleIndex].obsticle,trans.position,trans.rotation) as GameObject);
 					obj.transform.parent = trans;
 					child = obj.transform.GetChild(0).FindChild("drzaci");
 					if(child!=null){
